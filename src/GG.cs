@@ -1,20 +1,5 @@
 using UnityEngine;
 using System;
-public enum GameMenuState
-{
-    M000, 
-    M001,
-    M002,
-    M003,
-    M004,
-    M005,    
-    M006,
-    M008,
-	M009,
-    M099,
-    M100,
-};
-
 public class TPlayerInfo
 {
     public string ACName;

@@ -227,7 +227,7 @@ public void getMyID(string param)
 				// becomes (1176, 744).
 				GUIUtility.RotateAroundPivot(vGUIAngle, new Vector2((372+216)*horizRatio, (372)*vertRatio));
 				if (GUI.Button(new Rect(300+216, 300, 144, 144), "", "S01_B01_t")
-				&& (GG.GK.BT.BlueToothState == BlueToothMenuState.None))
+				&& (GG.GK.BT.BlueToothState == tBlueToothState.BT_None))
 				{
 				AdMobAndroid.hideBanner(true);
 				GG.isTimeMode = true;
@@ -242,7 +242,7 @@ public void getMyID(string param)
 
 				GUIUtility.RotateAroundPivot(vGUIAngle, new Vector2((372)*horizRatio, (372)*vertRatio));
 				if (GUI.Button(new Rect(300, 300, 144, 144), "", "S01_B01_s")
-					&& (GG.GK.BT.BlueToothState == BlueToothMenuState.None))
+					&& (GG.GK.BT.BlueToothState == tBlueToothState.BT_None))
 				{
 				AdMobAndroid.hideBanner(true);
 				GG.isTimeMode = false;
@@ -259,7 +259,7 @@ public void getMyID(string param)
 				// the button spins in place.
 				GUIUtility.RotateAroundPivot(vGUIAngle, new Vector2(479.5f * horizRatio, 397.5f*vertRatio));
 				if (GUI.Button(new Rect(382, 300, 195, 195), "", "S01_B01")
-				&& (GG.GK.BT.BlueToothState == BlueToothMenuState.None))
+				&& (GG.GK.BT.BlueToothState == tBlueToothState.BT_None))
 				{
 					AdMobAndroid.hideBanner(true);
 					audio.PlayOneShot(impact);
@@ -276,7 +276,7 @@ public void getMyID(string param)
 		{
 			GUIUtility.RotateAroundPivot(vGUIAngle, new Vector2(479.5f * horizRatio, 397.5f*vertRatio));
 			if (GUI.Button(new Rect(382, 300, 195, 195), "", "S01_B01")
-			&& (GG.GK.BT.BlueToothState == BlueToothMenuState.None))
+			&& (GG.GK.BT.BlueToothState == tBlueToothState.BT_None))
 			{
 				AdMobAndroid.hideBanner(true);
 				audio.PlayOneShot(impact);
@@ -340,7 +340,7 @@ public void getMyID(string param)
 		}
 
 		// The link dialog is drawn last, so it sits above the menu buttons.
-		if((GG.GK.BT.BlueToothState != BlueToothMenuState.None))
+		if((GG.GK.BT.BlueToothState != tBlueToothState.BT_None))
 		{
 			
 			GG.GK.BT.OnGUIBlueTooth();

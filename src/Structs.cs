@@ -70,8 +70,6 @@ public enum tBlueToothState
     BT_ClinetConnected
 }
 
-public delegate void TNetMessageProc();
-
 public enum GameMenuState : int
 {
 	M000 = 0,
