@@ -67,12 +67,13 @@ public static class Game
 		return Find(name) != null;
 	}
 
-	/// <summary>Clicks the middle of the named button of the last frame, then runs one frame.</summary>
+	/// <summary>Clicks the middle of the named button of the last frame; runs that frame and the next.</summary>
 	public static void Click(string name)
 	{
 		GUIRecord r = Find(name);
 		Assert.True(r != null, name + " is not on screen");
 		Host.Click(r.rect.x + r.rect.width / 2, r.rect.y + r.rect.height / 2);
+		Host.Frame();
 		Host.Frame();
 	}
 
