@@ -834,14 +834,21 @@ namespace UnityEngine
 			sb.AppendLine("objects:");
 			foreach (GameObject go in Engine.LiveObjects())
 			{
-				int depth = 0;
-				for (Transform t = go.transform.parentT; (object)t != null; t = t.parentT)
+				if ((object)go.transform.parentT == null)
 				{
-					depth++;
+					ShowTree(sb, go, 2);
 				}
-				sb.AppendLine(new string(' ', 2 + depth * 2) + go.name + " [" + go.tag + "] " + go.transform.position);
 			}
 			return sb.ToString();
+		}
+
+		static void ShowTree(StringBuilder sb, GameObject go, int indent)
+		{
+			sb.AppendLine(new string(' ', indent) + go.name + " [" + go.tag + "] " + go.transform.position);
+			for (int i = 0; i < go.transform.children.Count; i++)
+			{
+				ShowTree(sb, go.transform.children[i].gameObject, indent + 2);
+			}
 		}
 	}
 }
