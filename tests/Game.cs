@@ -100,6 +100,40 @@ public static class Game
 		return value;
 	}
 
+	/// <summary>Holds the fire stick towards a world point, as seen from tankMy.</summary>
+	public static void FireAt(Vector3 target, float seconds)
+	{
+		Vector3 d = target - GameObject.Find("tankMy").transform.position;
+		d.y = 0;
+		d = d.normalized;
+		// The fire stick's (x, y) aims along world (y, 0, -x).
+		Host.Touch(840 - d.z * 70, 120 + d.x * 70, seconds);
+	}
+
+	public static int Count(string objectName)
+	{
+		int n = 0;
+		foreach (GameObject go in Host.Objects())
+		{
+			if (go.name == objectName)
+			{
+				n++;
+			}
+		}
+		return n;
+	}
+
+	/// <summary>Runs frames until the first enemy is there, and returns it.</summary>
+	public static GameObject FirstEnemy()
+	{
+		for (int i = 0; i < 300 && GameObject.FindWithTag("Enemy") == null; i++)
+		{
+			Host.Frame();
+		}
+		Host.Frame();
+		return GameObject.FindWithTag("Enemy");
+	}
+
 	public static T Get<T>(string objectName) where T : Component
 	{
 		return GameObject.Find(objectName).GetComponent<T>();
