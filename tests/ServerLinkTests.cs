@@ -1,0 +1,157 @@
+using System;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.InteropServices;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+// Fields stand at their natural alignment: this runtime faults on reading a packed, misaligned
+// field through reflection on some processors.
+[StructLayout(LayoutKind.Sequential, Size = 3, Pack = 1)]
+public struct LinkPart
+{
+	public UInt16 weight;
+	public byte count;
+}
+
+[StructLayout(LayoutKind.Sequential, Size = 26, Pack = 1)]
+public struct LinkPacket
+{
+	public UInt32 dword;
+	public UInt16 word;
+	public byte kind;
+	public bool ready;
+	[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 8)]
+	public string name;
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
+	public byte[] bytes;
+	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+	public UInt16[] words;
+	public LinkPart part;
+}
+
+public class ServerLinkTests
+{
+	static void Pump(Func<bool> done)
+	{
+		for (int i = 0; i < 50 && !done(); i++)
+		{
+			GG.MYFixedUpdate();
+			Thread.Sleep(10);
+		}
+	}
+
+	static byte[] Receive(Socket peer, int length)
+	{
+		byte[] data = new byte[length];
+		int got = 0;
+		while (got < length)
+		{
+			got += peer.Receive(data, got, length - got, SocketFlags.None);
+		}
+		return data;
+	}
+
+	static void Connect(int port)
+	{
+		GG.IsInit = false;
+		GG.ServerIP = "127.0.0.1";
+		GG.ServerPort = port;
+		GG.Intit();
+		GG.OpenSocket();
+	}
+
+	[Fact]
+	public void J16_LoginThroughTheStandInServerReachesPlay()
+	{
+		GameServer server = new GameServer(0);
+		server.Start();
+		GG.GMState = GameMenuState.M001;
+		Connect(server.Port);
+		Pump(delegate { return GG.GMState == GameMenuState.M004; });
+		Assert.Equal(GameMenuState.M004, GG.GMState);
+		GG.CloseSocket();
+		Assert.Equal(GameMenuState.M001, GG.GMState);
+		server.Stop();
+
+		GG.GMState = GameMenuState.M004;
+		Connect(server.Port);
+		Assert.Equal(GameMenuState.M001, GG.GMState);
+	}
+
+	[Fact]
+	public void FramesWaitWhenPartialDropOnBadSizeAndSkipByDeclaredSize()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		GG.GMState = GameMenuState.M001;
+		Connect(((IPEndPoint)listener.LocalEndpoint).Port);
+		Socket peer = listener.AcceptSocket();
+		listener.Stop();
+
+		peer.Send(new byte[] { 0, 0, 6, 0, 1 });
+		Pump(delegate { return false; });
+		Assert.Equal(GameMenuState.M001, GG.GMState);
+		peer.Send(new byte[] { 200 });
+		Pump(delegate { return GG.GMState == GameMenuState.M005; });
+		Assert.Equal(GameMenuState.M005, GG.GMState);
+
+		peer.Send(new byte[] { 0, 0, 5, 0, 1, 0, 0, 6, 0, 1, 8 });
+		Pump(delegate { return false; });
+		Assert.Equal(GameMenuState.M005, GG.GMState);
+
+		peer.Send(new byte[] { 0, 0, 9, 0, 1, 10, 7, 7, 7, 0, 0, 6, 0, 111, 20 });
+		Pump(delegate { return GG.GMState == GameMenuState.M008; });
+		Assert.Equal(GameMenuState.M008, GG.GMState);
+		peer.Close();
+	}
+
+	[Fact]
+	public void StructsEncodeAndDecodeByTheirFields()
+	{
+		TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+		listener.Start();
+		Connect(((IPEndPoint)listener.LocalEndpoint).Port);
+		Socket peer = listener.AcceptSocket();
+		listener.Stop();
+
+		LinkPacket sent = new LinkPacket();
+		sent.kind = 9;
+		sent.ready = true;
+		sent.word = 513;
+		sent.dword = 70000;
+		sent.name = "tank";
+		sent.bytes = new byte[] { 1, 2, 3 };
+		sent.words = new UInt16[] { 400, 500 };
+		sent.part.count = 4;
+		sent.part.weight = 600;
+		GG.webSocket.GetTypeString(sent);
+		GG.webSocket.SendMsg(3, 4);
+		byte[] login = Receive(peer, 7);
+		Receive(peer, BitConverter.ToUInt16(login, 3) - 7);
+		byte[] frame = Receive(peer, 7 + 26);
+		Assert.Equal(33, BitConverter.ToUInt16(frame, 3));
+		Assert.Equal(9, frame[13]);
+
+		byte[] payload = new byte[26];
+		Array.Copy(frame, 7, payload, 0, 26);
+		GG.webSocket.Read(payload);
+		LinkPacket empty = new LinkPacket();
+		empty.bytes = new byte[3];
+		empty.words = new UInt16[2];
+		object box = empty;
+		Assert.True(GG.webSocket.GetStrToTypeData(ref box));
+		LinkPacket back = (LinkPacket)box;
+		Assert.Equal(9, back.kind);
+		Assert.True(back.ready);
+		Assert.Equal(513, back.word);
+		Assert.Equal(70000u, back.dword);
+		Assert.Equal("tank", back.name);
+		Assert.Equal(new byte[] { 1, 2, 3 }, back.bytes);
+		Assert.Equal(new UInt16[] { 400, 500 }, back.words);
+		Assert.Equal(4, back.part.count);
+		Assert.Equal(600, back.part.weight);
+		peer.Close();
+	}
+}
