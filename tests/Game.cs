@@ -70,9 +70,15 @@ public static class Game
 	/// <summary>Clicks the middle of the named button of the last frame; runs that frame and the next.</summary>
 	public static void Click(string name)
 	{
+		Click(name, 0.5f);
+	}
+
+	/// <summary>Clicks the named button at that fraction of its width, where no earlier button lies.</summary>
+	public static void Click(string name, float across)
+	{
 		GUIRecord r = Find(name);
 		Assert.True(r != null, name + " is not on screen");
-		Host.Click(r.rect.x + r.rect.width / 2, r.rect.y + r.rect.height / 2);
+		Host.Click(r.rect.x + r.rect.width * across, r.rect.y + r.rect.height / 2);
 		Host.Frame();
 		Host.Frame();
 	}

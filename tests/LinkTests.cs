@@ -1,0 +1,223 @@
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The other device of a two-player link, played by the test over loopback.</summary>
+class Peer
+{
+	Socket socket;
+	List<string> messages = new List<string>();
+
+	public Peer(Socket socket)
+	{
+		this.socket = socket;
+		Thread t = new Thread(Read);
+		t.IsBackground = true;
+		t.Start();
+	}
+
+	public bool Closed;
+
+	void Read()
+	{
+		byte[] head = new byte[4];
+		while (Fill(head))
+		{
+			byte[] block = new byte[BitConverter.ToInt32(head, 0)];
+			if (!Fill(block))
+			{
+				break;
+			}
+			string[] parts = Encoding.UTF8.GetString(block).Split('#');
+			lock (messages)
+			{
+				for (int i = 1; i < parts.Length; i++)
+				{
+					messages.Add(parts[i]);
+				}
+			}
+		}
+		Closed = true;
+	}
+
+	bool Fill(byte[] buffer)
+	{
+		int got = 0;
+		try
+		{
+			while (got < buffer.Length)
+			{
+				int n = socket.Receive(buffer, got, buffer.Length - got, SocketFlags.None);
+				if (n <= 0)
+				{
+					return false;
+				}
+				got += n;
+			}
+		}
+		catch (Exception)
+		{
+			return false;
+		}
+		return true;
+	}
+
+	public void Send(string block)
+	{
+		byte[] data = Encoding.UTF8.GetBytes(block);
+		byte[] frame = new byte[data.Length + 4];
+		Array.Copy(BitConverter.GetBytes(data.Length), frame, 4);
+		Array.Copy(data, 0, frame, 4, data.Length);
+		socket.Send(frame);
+	}
+
+	public string Find(string start)
+	{
+		lock (messages)
+		{
+			foreach (string m in messages)
+			{
+				if (m.StartsWith(start))
+				{
+					return m;
+				}
+			}
+		}
+		return null;
+	}
+
+	public void Close()
+	{
+		socket.Close();
+	}
+}
+
+public class LinkTests
+{
+	static int FreePort()
+	{
+		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
+		l.Start();
+		int port = ((IPEndPoint)l.LocalEndpoint).Port;
+		l.Stop();
+		return port;
+	}
+
+	static void RunUntil(Func<bool> done)
+	{
+		for (int i = 0; i < 400 && !done(); i++)
+		{
+			Host.Frame();
+			Thread.Sleep(5);
+		}
+		Assert.True(done());
+	}
+
+	[Fact]
+	public void J14_PaidMenuOffersBothModesAndTheRadarDialog()
+	{
+		Game.Start();
+		GG.isPAY = true;
+		Game.Click("S01_B01");
+		Assert.True(Menu_UI.isTwo);
+		Assert.Equal(Vector3.zero, GameObject.Find("Shell").transform.position);
+		Game.Click("S01_B01_s");
+		Assert.False(GG.isTimeMode);
+		Assert.Equal("tan ke", Application.loadedLevelName);
+
+		Game.Start();
+		GG.isPAY = true;
+		Game.Click("S01_B01");
+		Game.Click("S01_B01_t");
+		Assert.True(GG.isTimeMode);
+		Assert.Equal("tan ke", Application.loadedLevelName);
+
+		Game.Start();
+		GG.isPAY = true;
+		Game.Click("S01_B02");
+		Assert.Equal(tBlueToothState.BT_Open, GG.GK.BT.BlueToothState);
+		Assert.True(Game.Drawn("BT_OpenBT"));
+	}
+
+	[Fact]
+	public void J15_HostAndPeerLinkPlayTogetherAndDropTheLinkOnQuit()
+	{
+		int port = FreePort();
+		Environment.SetEnvironmentVariable("BLUETOOTH_PORT", port.ToString());
+		Game.Start();
+		GG.isPAY = true;
+		Game.Click("S01_B02");
+		Game.Click("BT_OpenBT", 0.2f);
+		Host.Frame();
+		Assert.True(Game.Drawn("BT_Device 127.0.0.1:" + port));
+		Game.Click("BT_Opengame", 0.2f);
+		RunUntil(delegate { return GG.GK.BT.BlueToothState == tBlueToothState.BT_ServerConnect; });
+
+		Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
+		socket.Connect(IPAddress.Loopback, port);
+		Peer peer = new Peer(socket);
+		RunUntil(delegate { return peer.Find("Menu@getMyID@0") != null; });
+		Assert.True(GG.GK.isConnected());
+		peer.Send("#Menu@getMyID@1");
+		RunUntil(delegate { return Application.loadedLevelName == "tan ke"; });
+		Assert.False(GG.GK.isClient);
+		Assert.False(GG.isTimeMode);
+		Assert.NotNull(GameObject.Find("tankOther"));
+
+		RunUntil(delegate { return peer.Find("eb02@netBorn@") != null && peer.Find("tank0@netMove@") != null; });
+		Assert.Equal(6, peer.Find("eb02@netBorn@").Split('@')[2].Split(',').Length);
+		peer.Send("#tankOther@netMove@1,0,20,0.1,20");
+		Transform other = GameObject.Find("tankOther").transform;
+		RunUntil(delegate { return Vector3.Distance(other.position, new Vector3(20, 0.1f, 20)) < 0.2f; });
+		Assert.InRange(other.forward.x, 0.99f, 1.01f);
+
+		RunUntil(delegate { return GG.GMState == GameMenuState.M004; });
+		Host.Frame();
+		Game.Click("S02_B00");
+		RunUntil(delegate { return peer.Find("Menu@netPause@") != null; });
+		Game.Click("S02_B05");
+		RunUntil(delegate { return peer.Closed; });
+		Host.Frame();
+		Assert.NotNull(peer.Find("Menu@netQuit@"));
+		Assert.False(GG.GK.isConnected());
+		Assert.Equal("menuCreate", Application.loadedLevelName);
+		peer.Close();
+	}
+
+	[Fact]
+	public void DialogCancelsInEveryStateAndAFailedJoinReturnsToTheList()
+	{
+		int port = FreePort();
+		Environment.SetEnvironmentVariable("BLUETOOTH_PORT", port.ToString());
+		Game.Start();
+		GG.isPAY = true;
+		BlueToothUnit bt = GG.GK.BT;
+		Game.Click("S01_B02");
+		Game.Click("BT_Cancel_s", 0.8f);
+		Assert.Equal(tBlueToothState.BT_None, bt.BlueToothState);
+
+		Game.Click("S01_B02");
+		Game.Click("BT_OpenBT", 0.2f);
+		Assert.Equal(tBlueToothState.BT_Ready, bt.BlueToothState);
+		Game.Click("BT_Cancel_s", 0.8f);
+		Assert.Equal(tBlueToothState.BT_None, bt.BlueToothState);
+
+		Game.Click("S01_B02");
+		Game.Click("BT_OpenBT", 0.2f);
+		Game.Click("BT_Opengame", 0.2f);
+		Assert.Equal(tBlueToothState.BT_ServerConnect, bt.BlueToothState);
+		Game.Click("BT_Cancel_b", 0.05f);
+		Assert.Equal(tBlueToothState.BT_Open, bt.BlueToothState);
+
+		Game.Click("BT_OpenBT", 0.2f);
+		Host.Frame();
+		Game.Click("BT_Device 127.0.0.1:" + port);
+		RunUntil(delegate { return bt.BlueToothState == tBlueToothState.BT_Open; });
+		Assert.False(GG.GK.isConnected());
+	}
+}
