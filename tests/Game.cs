@@ -62,6 +62,19 @@ public static class Game
 		return null;
 	}
 
+	public static int Drawings(string name)
+	{
+		int n = 0;
+		foreach (GUIRecord r in Host.Screen)
+		{
+			if (r.name == name)
+			{
+				n++;
+			}
+		}
+		return n;
+	}
+
 	public static bool Drawn(string name)
 	{
 		return Find(name) != null;

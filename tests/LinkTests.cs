@@ -108,14 +108,10 @@ public class LinkTests
 		return port;
 	}
 
-	static void RunUntil(Func<bool> done)
+	static void Step()
 	{
-		for (int i = 0; i < 400 && !done(); i++)
-		{
-			Host.Frame();
-			Thread.Sleep(5);
-		}
-		Assert.True(done());
+		Host.Frame();
+		Thread.Sleep(5);
 	}
 
 	[Fact]
@@ -156,32 +152,64 @@ public class LinkTests
 		Host.Frame();
 		Assert.True(Game.Drawn("BT_Device 127.0.0.1:" + port));
 		Game.Click("BT_Opengame", 0.2f);
-		RunUntil(delegate { return GG.GK.BT.BlueToothState == tBlueToothState.BT_ServerConnect; });
+		for (int i = 0; i < 400 && GG.GK.BT.BlueToothState != tBlueToothState.BT_ServerConnect; i++)
+		{
+			Step();
+		}
+		Assert.Equal(tBlueToothState.BT_ServerConnect, GG.GK.BT.BlueToothState);
 
 		Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 		socket.Connect(IPAddress.Loopback, port);
 		Peer peer = new Peer(socket);
-		RunUntil(delegate { return peer.Find("Menu@getMyID@0") != null; });
+		for (int i = 0; i < 400 && peer.Find("Menu@getMyID@0") == null; i++)
+		{
+			Step();
+		}
+		Assert.NotNull(peer.Find("Menu@getMyID@0"));
 		Assert.True(GG.GK.isConnected());
 		peer.Send("#Menu@getMyID@1");
-		RunUntil(delegate { return Application.loadedLevelName == "tan ke"; });
+		for (int i = 0; i < 400 && Application.loadedLevelName != "tan ke"; i++)
+		{
+			Step();
+		}
+		Assert.Equal("tan ke", Application.loadedLevelName);
 		Assert.False(GG.GK.isClient);
 		Assert.False(GG.isTimeMode);
 		Assert.NotNull(GameObject.Find("tankOther"));
 
-		RunUntil(delegate { return peer.Find("eb02@netBorn@") != null && peer.Find("tank0@netMove@") != null; });
+		for (int i = 0; i < 400 && (peer.Find("eb02@netBorn@") == null || peer.Find("tank0@netMove@") == null); i++)
+		{
+			Step();
+		}
+		Assert.NotNull(peer.Find("tank0@netMove@"));
 		Assert.Equal(6, peer.Find("eb02@netBorn@").Split('@')[2].Split(',').Length);
 		peer.Send("#tankOther@netMove@1,0,20,0.1,20");
 		Transform other = GameObject.Find("tankOther").transform;
-		RunUntil(delegate { return Vector3.Distance(other.position, new Vector3(20, 0.1f, 20)) < 0.2f; });
+		for (int i = 0; i < 400 && Vector3.Distance(other.position, new Vector3(20, 0.1f, 20)) >= 0.2f; i++)
+		{
+			Step();
+		}
+		Assert.True(Vector3.Distance(other.position, new Vector3(20, 0.1f, 20)) < 0.2f);
 		Assert.InRange(other.forward.x, 0.99f, 1.01f);
 
-		RunUntil(delegate { return GG.GMState == GameMenuState.M004; });
+		for (int i = 0; i < 400 && GG.GMState != GameMenuState.M004; i++)
+		{
+			Step();
+		}
+		Assert.Equal(GameMenuState.M004, GG.GMState);
 		Host.Frame();
 		Game.Click("S02_B00");
-		RunUntil(delegate { return peer.Find("Menu@netPause@") != null; });
+		for (int i = 0; i < 400 && peer.Find("Menu@netPause@") == null; i++)
+		{
+			Step();
+		}
+		Assert.NotNull(peer.Find("Menu@netPause@"));
 		Game.Click("S02_B05");
-		RunUntil(delegate { return peer.Closed; });
+		for (int i = 0; i < 400 && !peer.Closed; i++)
+		{
+			Step();
+		}
+		Assert.True(peer.Closed);
 		Host.Frame();
 		Assert.NotNull(peer.Find("Menu@netQuit@"));
 		Assert.False(GG.GK.isConnected());
@@ -217,7 +245,11 @@ public class LinkTests
 		Game.Click("BT_OpenBT", 0.2f);
 		Host.Frame();
 		Game.Click("BT_Device 127.0.0.1:" + port);
-		RunUntil(delegate { return bt.BlueToothState == tBlueToothState.BT_Open; });
+		for (int i = 0; i < 400 && bt.BlueToothState != tBlueToothState.BT_Open; i++)
+		{
+			Step();
+		}
+		Assert.Equal(tBlueToothState.BT_Open, bt.BlueToothState);
 		Assert.False(GG.GK.isConnected());
 	}
 }

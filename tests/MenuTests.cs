@@ -62,7 +62,7 @@ public class MenuTests
 		Assert.Equal(GameMenuState.M004, GG.GMState);
 		Assert.True(Game.Drawn("GUI/points"));
 		Assert.Equal(0, Game.Number(930, 5));
-		Assert.Equal(5, Host.Screen.FindAll(r => r.name == "GUI/1/AmmoNum").Count);
+		Assert.Equal(5, Game.Drawings("GUI/1/AmmoNum"));
 		Assert.Equal(100f, Game.Find("GUI/1/HP_Mid_u").rect.width);
 		Assert.Equal(99, Game.Number(840, 65));
 		Host.Run(2f);

@@ -33,9 +33,10 @@ public struct LinkPacket
 
 public class ServerLinkTests
 {
-	static void Pump(Func<bool> done)
+	/// <summary>Reads what arrived until the menu state is the one wanted, for half a second at most.</summary>
+	static void Pump(GameMenuState wanted)
 	{
-		for (int i = 0; i < 50 && !done(); i++)
+		for (int i = 0; i < 50 && GG.GMState != wanted; i++)
 		{
 			GG.MYFixedUpdate();
 			Thread.Sleep(10);
@@ -69,7 +70,7 @@ public class ServerLinkTests
 		server.Start();
 		GG.GMState = GameMenuState.M001;
 		Connect(server.Port);
-		Pump(delegate { return GG.GMState == GameMenuState.M004; });
+		Pump(GameMenuState.M004);
 		Assert.Equal(GameMenuState.M004, GG.GMState);
 		GG.CloseSocket();
 		Assert.Equal(GameMenuState.M001, GG.GMState);
@@ -91,18 +92,18 @@ public class ServerLinkTests
 		listener.Stop();
 
 		peer.Send(new byte[] { 0, 0, 6, 0, 1 });
-		Pump(delegate { return false; });
+		Pump(GameMenuState.M005);
 		Assert.Equal(GameMenuState.M001, GG.GMState);
 		peer.Send(new byte[] { 200 });
-		Pump(delegate { return GG.GMState == GameMenuState.M005; });
+		Pump(GameMenuState.M005);
 		Assert.Equal(GameMenuState.M005, GG.GMState);
 
 		peer.Send(new byte[] { 0, 0, 5, 0, 1, 0, 0, 6, 0, 1, 8 });
-		Pump(delegate { return false; });
+		Pump(GameMenuState.M004);
 		Assert.Equal(GameMenuState.M005, GG.GMState);
 
 		peer.Send(new byte[] { 0, 0, 9, 0, 1, 10, 7, 7, 7, 0, 0, 6, 0, 111, 20 });
-		Pump(delegate { return GG.GMState == GameMenuState.M008; });
+		Pump(GameMenuState.M008);
 		Assert.Equal(GameMenuState.M008, GG.GMState);
 		peer.Close();
 	}

@@ -100,11 +100,6 @@ namespace UnityEngine
 			playing = null;
 		}
 
-		public bool isPlaying
-		{
-			get { return playing != null; }
-		}
-
 		internal override void OnCloned()
 		{
 			Dictionary<string, AnimationState> copy = new Dictionary<string, AnimationState>();
@@ -126,11 +121,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material[] materials = new Material[0];
-
-		public Material material
-		{
-			get { return materials[0]; }
-		}
 
 		internal override void OnCloned()
 		{
@@ -170,6 +160,5 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject;
-		public Collider collider;
 	}
 }

@@ -99,10 +99,6 @@ namespace UnityEngine
 			Engine.Register(this);
 		}
 
-		public GameObject() : this("New Game Object")
-		{
-		}
-
 		internal bool IsLive()
 		{
 			return !destroyed && !prefab;
@@ -233,12 +229,6 @@ namespace UnityEngine
 			set { gameObject.name = value; }
 		}
 
-		public string tag
-		{
-			get { return gameObject.tag; }
-			set { gameObject.tag = value; }
-		}
-
 		public Transform transform
 		{
 			get { return gameObject.transform; }
@@ -249,14 +239,9 @@ namespace UnityEngine
 			return gameObject.GetComponent<T>();
 		}
 
-		public Component GetComponent(string type)
+		public Camera camera
 		{
-			return gameObject.GetComponent(type);
-		}
-
-		public T GetComponentInChildren<T>() where T : class
-		{
-			return gameObject.GetComponentInChildren<T>();
+			get { return GetComponent<Camera>(); }
 		}
 
 		public AudioSource audio
@@ -269,29 +254,9 @@ namespace UnityEngine
 			get { return GetComponent<Animation>(); }
 		}
 
-		public Renderer renderer
-		{
-			get { return GetComponent<Renderer>(); }
-		}
-
-		public Camera camera
-		{
-			get { return GetComponent<Camera>(); }
-		}
-
-		public Rigidbody rigidbody
-		{
-			get { return GetComponent<Rigidbody>(); }
-		}
-
 		public void SendMessage(string method)
 		{
 			gameObject.SendMessage(method);
-		}
-
-		public void SendMessage(string method, object value)
-		{
-			gameObject.SendMessage(method, value);
 		}
 
 		// Gives a clone its own copy of state that Instantiate must not share with the original.
@@ -309,11 +274,6 @@ namespace UnityEngine
 	{
 		internal bool awoken;
 		internal bool started;
-
-		public Coroutine StartCoroutine(string methodName)
-		{
-			return Engine.StartCoroutine(this, methodName, null, false);
-		}
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{

@@ -532,7 +532,6 @@ namespace UnityEngine
 		{
 			Collision c = new Collision();
 			c.gameObject = other.gameObject;
-			c.collider = other;
 			return c;
 		}
 

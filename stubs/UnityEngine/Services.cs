@@ -86,12 +86,6 @@ namespace UnityEngine
 
 	public sealed class AsyncOperation : YieldInstruction
 	{
-		internal string level;
-
-		public bool isDone
-		{
-			get { return Engine.pendingLevel != level; }
-		}
 	}
 
 	public static class Application
@@ -99,9 +93,7 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string name)
 		{
 			Engine.pendingLevel = name;
-			AsyncOperation op = new AsyncOperation();
-			op.level = name;
-			return op;
+			return new AsyncOperation();
 		}
 
 		public static void LoadLevel(string name)
@@ -163,11 +155,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public byte[] bytes;
-
-		public string text
-		{
-			get { return System.Text.Encoding.UTF8.GetString(bytes); }
-		}
 	}
 
 	public class Texture : Object
