@@ -168,12 +168,12 @@ namespace UnityEngine
 
 		public void SendMessage(string method)
 		{
-			Engine.SendMessage(this, method, null, false);
+			Engine.SendMessage(this, method, null);
 		}
 
 		public void SendMessage(string method, object value)
 		{
-			Engine.SendMessage(this, method, value, true);
+			Engine.SendMessage(this, method, value);
 		}
 
 		public static GameObject Find(string name)
@@ -277,7 +277,7 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
-			return Engine.StartCoroutine(this, methodName, value, true);
+			return Engine.StartCoroutine(this, methodName, value);
 		}
 
 		public void StopCoroutine(string methodName)

@@ -165,7 +165,7 @@ namespace UnityEngine
 			return received;
 		}
 
-		internal static void SendMessage(GameObject go, string method, object value, bool hasValue)
+		internal static void SendMessage(GameObject go, string method, object value)
 		{
 			if (!Broadcast(go, method, value))
 			{
@@ -362,7 +362,7 @@ namespace UnityEngine
 
 		// Coroutines
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, string method, object value, bool hasValue)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, string method, object value)
 		{
 			MethodInfo m = FindMethod(owner.GetType(), method);
 			if (m == null)
