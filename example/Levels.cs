@@ -119,7 +119,7 @@ public static class Levels
 		return body;
 	}
 
-	static Rigidbody Shell(string name, GameObject bombFire, GameObject smokePuff, bool homing)
+	static Rigidbody Shell(string name, GameObject bombFire, GameObject smokePuff, bool isMissile)
 	{
 		GameObject shell = Prefab(name, "Untagged");
 		Rigidbody body = shell.AddComponent<Rigidbody>();
@@ -127,9 +127,9 @@ public static class Levels
 		MissileAI ai = shell.AddComponent<MissileAI>();
 		ai.BombType = bombFire;
 		ai.Smoke = smokePuff;
-		if (homing)
+		if (isMissile)
 		{
-			// The trigger in which a homing shell locks on its first enemy.
+			// The player's shell: the trigger in which a homing one locks on its first enemy.
 			Sphere(shell, 4f, true);
 			shell.AddComponent<check>();
 		}
@@ -141,13 +141,21 @@ public static class Levels
 		return body;
 	}
 
-	static Rigidbody Enemy(string name, Rigidbody ammo, GameObject ice, GameObject bang)
+	// A tank's hull: body, collider, the "Move" animation and its battle values.
+	static GameObject Hull(string name, string tag, Vector3 position, GameObject bang)
 	{
-		GameObject tank = Prefab(name, "Enemy");
-		Rigidbody body = tank.AddComponent<Rigidbody>();
+		GameObject tank = Make(name, tag, position);
+		tank.AddComponent<Rigidbody>();
 		Sphere(tank, 1f, false);
 		Anim(tank, "Move");
 		tank.AddComponent<BattleValue>().dBang = bang;
+		return tank;
+	}
+
+	static Rigidbody Enemy(string name, Rigidbody ammo, GameObject ice, GameObject bang)
+	{
+		GameObject tank = Hull(name, "Enemy", Vector3.zero, bang);
+		Rigidbody body = tank.GetComponent<Rigidbody>();
 		enemyAI ai = tank.AddComponent<enemyAI>();
 		ai.bullet = ammo;
 		ai.ice = ice;
@@ -172,11 +180,7 @@ public static class Levels
 
 	static stickControl Tank(string name, string tag, Vector3 position, GameObject moveStick, GameObject fireStick, GameObject bang, Rigidbody missile, GameObject shieldEffect)
 	{
-		GameObject tank = Make(name, tag, position);
-		tank.AddComponent<Rigidbody>();
-		Sphere(tank, 1f, false);
-		Anim(tank, "Move");
-		tank.AddComponent<BattleValue>().dBang = bang;
+		GameObject tank = Hull(name, tag, position, bang);
 		tank.AddComponent<TankStateControl>();
 		GameObject pipe = Child(tank, "tankPipe", Vector3.zero);
 		stickControl sc = tank.AddComponent<stickControl>();

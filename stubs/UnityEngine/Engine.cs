@@ -19,7 +19,7 @@ namespace UnityEngine
 		internal static Dictionary<string, Action> levels = new Dictionary<string, Action>();
 		internal static HashSet<Tuple<Collider, Collider>> touching = new HashSet<Tuple<Collider, Collider>>();
 		internal static Queue<string[]> posted = new Queue<string[]>();
-		internal static Dictionary<string, int> keyFrames = new Dictionary<string, int>();
+		internal static Dictionary<KeyCode, int> keyFrames = new Dictionary<KeyCode, int>();
 		internal static List<HostTouch> hostTouches = new List<HostTouch>();
 		internal static List<GUIRecord> lastScreen = new List<GUIRecord>();
 		internal static string pendingLevel;
@@ -541,18 +541,17 @@ namespace UnityEngine
 		{
 			Input.down.Clear();
 			HashSet<KeyCode> held = new HashSet<KeyCode>();
-			foreach (string name in new List<string>(keyFrames.Keys))
+			foreach (KeyCode key in new List<KeyCode>(keyFrames.Keys))
 			{
-				KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), name);
 				held.Add(key);
 				if (!Input.held.Contains(key))
 				{
 					Input.down.Add(key);
 				}
-				keyFrames[name] = keyFrames[name] - 1;
-				if (keyFrames[name] <= 0)
+				keyFrames[key] = keyFrames[key] - 1;
+				if (keyFrames[key] <= 0)
 				{
-					keyFrames.Remove(name);
+					keyFrames.Remove(key);
 				}
 			}
 			Input.held = held;
@@ -741,7 +740,7 @@ namespace UnityEngine
 
 		public static void HoldKey(KeyCode key, float seconds)
 		{
-			Engine.keyFrames[key.ToString()] = Math.Max(1, (int)Math.Round(seconds / FrameTime));
+			Engine.keyFrames[key] = Math.Max(1, (int)Math.Round(seconds / FrameTime));
 		}
 
 		/// <summary>A touch held at a screen point, origin bottom-left, for that many seconds.</summary>
