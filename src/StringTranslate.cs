@@ -13,11 +13,10 @@ public class StringTranslate
 		{
 			char ch2;
 			char ch = ch2 = '\0';
-			GetPosChar(str, PosPos + 1, out ch2);
-			GetPosChar(str, PosPos + 2, out ch);
+			GetPosChar(str, PosPos + 1, out ch);
+			GetPosChar(str, PosPos + 2, out ch2);
 			float num2 = 0f;
 			string str2 = null;
-			int len = 2;
 			switch (ch2)
 			{
 				case '&':
@@ -25,7 +24,6 @@ public class StringTranslate
 					break;
 
 				case '*':
-					len = 3;
 					switch (ch)
 					{
 						case '0':
@@ -41,7 +39,7 @@ public class StringTranslate
 					str2 = "\n";
 					break;
 			}
-			str = ReplaceStr(PosPos, len, str, str2);
+			str = ReplaceStr(PosPos, 3, str, str2);
 			PosPos = pos('$', str);
 		}
 		return str;
@@ -65,7 +63,7 @@ public class StringTranslate
 	/// <summary>取出指定位置的字元</summary>
 	public static bool GetPosChar(string str, int idx, out char o_Ch)
 	{
-		if (idx >= str.Length || idx < 0)
+		if (idx > str.Length || idx < 0)
 		{
 			o_Ch = ' ';
 			return false;

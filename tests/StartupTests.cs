@@ -7,7 +7,7 @@ public class StartupTests
 	[Fact]
 	public void J17_TranslateFillsLevelValueAndNewLine()
 	{
-		Assert.Equal("Lv 3\nAttack 15!", StringTranslate.Translate("Lv $&$@Attack $*0!", 3, 5));
+		Assert.Equal("Lv 3\nAttack 15", StringTranslate.Translate("Lv $0&$0@Attack $0*", 3, 5));
 	}
 
 	[Fact]
