@@ -26,10 +26,10 @@ class Peer
 	void Read()
 	{
 		byte[] head = new byte[4];
-		while (Fill(head))
+		while (BluetoothActivity.ReadFully(socket, head))
 		{
 			byte[] block = new byte[BitConverter.ToInt32(head, 0)];
-			if (!Fill(block))
+			if (!BluetoothActivity.ReadFully(socket, block))
 			{
 				break;
 			}
@@ -43,28 +43,6 @@ class Peer
 			}
 		}
 		Closed = true;
-	}
-
-	bool Fill(byte[] buffer)
-	{
-		int got = 0;
-		try
-		{
-			while (got < buffer.Length)
-			{
-				int n = socket.Receive(buffer, got, buffer.Length - got, SocketFlags.None);
-				if (n <= 0)
-				{
-					return false;
-				}
-				got += n;
-			}
-		}
-		catch (Exception)
-		{
-			return false;
-		}
-		return true;
 	}
 
 	public void Send(string block)

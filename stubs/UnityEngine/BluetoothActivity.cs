@@ -189,7 +189,7 @@ public class BluetoothActivity
 		}
 	}
 
-	static bool ReadFully(Socket s, byte[] buffer)
+	public static bool ReadFully(Socket s, byte[] buffer)
 	{
 		int got = 0;
 		try

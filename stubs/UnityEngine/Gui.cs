@@ -144,7 +144,6 @@ namespace UnityEngine
 			public float y;
 			public float width;
 			public float cursor;
-			public float height;
 			public float scroll;
 		}
 
@@ -224,7 +223,6 @@ namespace UnityEngine
 			g.x = parent.x;
 			g.y = parent.y - parent.scroll + view.y;
 			g.width = view.width;
-			g.height = view.height;
 			g.scroll = scrollPosition.y;
 			groups.Add(g);
 			return scrollPosition;
