@@ -195,8 +195,8 @@ public class TWebSocket
                             return;
                         }
 
-                        // New bytes go after earlier unparsed ones. The buffer only rewinds to 0
-                        // when fully consumed or on a size error.
+                        // New bytes go after earlier unparsed ones, which every pass moves to
+                        // the front.
                         Array.Copy(FRecTemp, 0, FRecBuf, FRecBufSize, ii);
                         FRecBufSize += ii;
                     }
@@ -237,7 +237,7 @@ public class TWebSocket
                         // Step back over the header so the next call re-reads it once the rest
                         // arrives.
                         FRecBufIndex = FRecBufIndex - 4;
-                        return;
+                        break;
                     }
                     //收類別
                     byte Kind1 = GetStrToByte();
@@ -275,6 +275,11 @@ public class TWebSocket
                         break;
                     }
                 }
+
+                // Unread bytes of a partial frame move to the front, so the buffer does not fill.
+                FRecBufSize = FRecBufSize - FRecBufIndex;
+                Array.Copy(FRecBuf, FRecBufIndex, FRecBuf, 0, FRecBufSize);
+                FRecBufIndex = 0;
             }
         }
         catch (SocketException ex)
@@ -926,8 +931,9 @@ public class TWebSocket
     }
 
     /// <summary>
-    /// Handles Byte, Boolean, UInt16, UInt32, UInt64, String and arrays of Byte, Boolean, UInt16
-    /// and UInt32. Any other type returns false and goes to the nested walk.
+    /// Handles Byte, Boolean, SByte, UInt16, UInt32, Int32, UInt64, String and arrays of Byte,
+    /// Boolean, UInt16, UInt32 and Int32, as DecodeField reads them. Any other type returns false
+    /// and goes to the nested walk.
     /// </summary>
     private Boolean EncodeField(object obj, FieldInfo Info)
     {
@@ -948,6 +954,13 @@ public class TWebSocket
                 Char(o2);
                 return true;
             }
+
+            if (Info.FieldType.Name == "SByte")
+            {
+                sbyte o1 = (sbyte)Info.GetValue(obj);
+                Char((byte)o1);
+                return true;
+            }
             //-----------Word-----------
             if (Info.FieldType.Name == "UInt16")
             {
@@ -964,6 +977,12 @@ public class TWebSocket
                 return true;
 
 
+            }
+            if (Info.FieldType.Name == "Int32")
+            {
+                Int32 o1 = (Int32)Info.GetValue(obj);
+                GetIntString(o1);
+                return true;
             }
             if (Info.FieldType.Name == "UInt64")
             {
@@ -1063,6 +1082,17 @@ public class TWebSocket
                 for (int j = 0; j < o1.Length; j = j + 1)
                 {
                     GetDWordString(o1[j]);
+                }
+
+                return true;
+            }
+
+            if (Info.FieldType.Name == "Int32[]")
+            {
+                int[] o1 = (int[])Info.GetValue(obj);
+                for (int j = 0; j < o1.Length; j = j + 1)
+                {
+                    GetIntString(o1[j]);
                 }
 
                 return true;

@@ -15,7 +15,7 @@ public struct LinkPart
 	public byte count;
 }
 
-[StructLayout(LayoutKind.Sequential, Size = 26, Pack = 1)]
+[StructLayout(LayoutKind.Sequential, Size = 31, Pack = 1)]
 public struct LinkPacket
 {
 	public UInt32 dword;
@@ -29,6 +29,8 @@ public struct LinkPacket
 	[MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
 	public UInt16[] words;
 	public LinkPart part;
+	public Int32 number;
+	public sbyte small;
 }
 
 public class ServerLinkTests
@@ -105,6 +107,25 @@ public class ServerLinkTests
 		peer.Send(new byte[] { 0, 0, 9, 0, 1, 10, 7, 7, 7, 0, 0, 6, 0, 111, 20 });
 		Pump(GameMenuState.M008);
 		Assert.Equal(GameMenuState.M008, GG.GMState);
+
+		// 5 MB of 60000-byte frames, in pieces that each end inside a frame, then (1,200).
+		byte[] stream = new byte[84 * 60000 + 6];
+		for (int i = 0; i < 84; i++)
+		{
+			stream[i * 60000 + 2] = 0x60;
+			stream[i * 60000 + 3] = 0xEA;
+			stream[i * 60000 + 4] = 1;
+			stream[i * 60000 + 5] = 99;
+		}
+		Array.Copy(new byte[] { 0, 0, 6, 0, 1, 200 }, 0, stream, 84 * 60000, 6);
+		for (int sent = 0; sent < stream.Length; sent += 45001)
+		{
+			peer.Send(stream, sent, Math.Min(45001, stream.Length - sent), SocketFlags.None);
+			Thread.Sleep(2);
+			GG.MYFixedUpdate();
+		}
+		Pump(GameMenuState.M005);
+		Assert.Equal(GameMenuState.M005, GG.GMState);
 		peer.Close();
 	}
 
@@ -116,6 +137,7 @@ public class ServerLinkTests
 		Connect(((IPEndPoint)listener.LocalEndpoint).Port);
 		Socket peer = listener.AcceptSocket();
 		listener.Stop();
+		peer.ReceiveTimeout = 2000;
 
 		LinkPacket sent = new LinkPacket();
 		sent.kind = 9;
@@ -127,16 +149,18 @@ public class ServerLinkTests
 		sent.words = new UInt16[] { 400, 500 };
 		sent.part.count = 4;
 		sent.part.weight = 600;
+		sent.number = -70000;
+		sent.small = -5;
 		GG.webSocket.GetTypeString(sent);
 		GG.webSocket.SendMsg(3, 4);
 		byte[] login = Receive(peer, 7);
 		Receive(peer, BitConverter.ToUInt16(login, 3) - 7);
-		byte[] frame = Receive(peer, 7 + 26);
-		Assert.Equal(33, BitConverter.ToUInt16(frame, 3));
+		byte[] frame = Receive(peer, 7 + 31);
+		Assert.Equal(38, BitConverter.ToUInt16(frame, 3));
 		Assert.Equal(9, frame[13]);
 
-		byte[] payload = new byte[26];
-		Array.Copy(frame, 7, payload, 0, 26);
+		byte[] payload = new byte[31];
+		Array.Copy(frame, 7, payload, 0, 31);
 		GG.webSocket.Read(payload);
 		LinkPacket empty = new LinkPacket();
 		empty.bytes = new byte[3];
@@ -153,6 +177,8 @@ public class ServerLinkTests
 		Assert.Equal(new UInt16[] { 400, 500 }, back.words);
 		Assert.Equal(4, back.part.count);
 		Assert.Equal(600, back.part.weight);
+		Assert.Equal(-70000, back.number);
+		Assert.Equal(-5, back.small);
 		peer.Close();
 	}
 }
