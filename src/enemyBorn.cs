@@ -296,10 +296,12 @@ public class enemyBorn : MonoBehaviour {
 	
 	void Update()
 	{
-		// Keeps wave + 1 inside the array. At wave 99 the counter goes back to 0 and the extended
-		// waves run again.
+		// Keeps wave + 1 inside the array. At wave 99 its record, counts still to spawn, moves to
+		// slot 0, the later slots are emptied, and the extended waves go on from it.
 		if(wave >= EW.Length - 1)
 		{
+			EW[0] = EW[wave];
+			Array.Clear(EW, 1, EW.Length - 1);
 			wave = 0;
 		}
 		

@@ -42,6 +42,15 @@ public class EnemyTests
 		Host.Frame();
 		Assert.Equal(7, enemyBorn.enemyNum);
 		Assert.Equal(148, enemyBorn.enemyDiff);
+
+		// The last slot, 99, is an empty slot copied (two type-5 tanks); both still come.
+		typeof(enemyBorn).GetField("wave", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(waves, (byte)98);
+		enemyBorn.enemyNum = 0;
+		Host.Frame();
+		Assert.Equal(2, enemyBorn.enemyNum);
+		int enemies = GameObject.FindGameObjectsWithTag("Enemy").Length;
+		Host.Run(6f);
+		Assert.Equal(enemies + 2, GameObject.FindGameObjectsWithTag("Enemy").Length);
 	}
 
 	[Fact]
