@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 public class dropManager : MonoBehaviour {
 	
@@ -52,7 +53,7 @@ public class dropManager : MonoBehaviour {
 			if(GG.GK.isConnected()){
 				
 				// Message format "type,x,y,z"; WaitAndDrop expects exactly these four fields.
-				string pos2=gi+","+tmp.x+","+tmp.y+","+tmp.z;
+				string pos2=gi+","+tmp.x.ToString(CultureInfo.InvariantCulture)+","+tmp.y.ToString(CultureInfo.InvariantCulture)+","+tmp.z.ToString(CultureInfo.InvariantCulture);
 				
 				GG.GK.sendData(this.gameObject.name, "netDrop", pos2, true); 
 				
@@ -75,9 +76,9 @@ public class dropManager : MonoBehaviour {
 		if(parts.Length==4)
 		{
 			int gi=int.Parse(parts[0]);
-			float xPos=float.Parse(parts[1]);
-			float yPos=float.Parse(parts[2]);
-			float zPos=float.Parse(parts[3]);
+			float xPos=float.Parse(parts[1], CultureInfo.InvariantCulture);
+			float yPos=float.Parse(parts[2], CultureInfo.InvariantCulture);
+			float zPos=float.Parse(parts[3], CultureInfo.InvariantCulture);
 			
 			
 			Vector3 pos=new Vector3(xPos,yPos,zPos);

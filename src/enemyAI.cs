@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 
 
@@ -254,8 +255,8 @@ public class enemyAI : MonoBehaviour {
 				{
 						
 					// Field order must match netMove: forward x, z, position x, y, z, isMoving.
-					string pos = transform.forward.x +","+ transform.forward.z 
-						+","+ transform.position.x +","+ transform.position.y +","+ transform.position.z
+					string pos = transform.forward.x.ToString(CultureInfo.InvariantCulture) +","+ transform.forward.z.ToString(CultureInfo.InvariantCulture) 
+						+","+ transform.position.x.ToString(CultureInfo.InvariantCulture) +","+ transform.position.y.ToString(CultureInfo.InvariantCulture) +","+ transform.position.z.ToString(CultureInfo.InvariantCulture)
 							+","+ isMoving;
 					GG.GK.sendData(this.gameObject.name, "netMove", pos, false); 
 					
@@ -358,8 +359,8 @@ public class enemyAI : MonoBehaviour {
 
 			isMoving= System.Convert.ToBoolean(parts[5]);		
 
-			float forWard_x=float.Parse(parts[0]);
-			float forWard_z=float.Parse(parts[1]);
+			float forWard_x=float.Parse(parts[0], CultureInfo.InvariantCulture);
+			float forWard_z=float.Parse(parts[1], CultureInfo.InvariantCulture);
 			Vector3 forWard=new Vector3(forWard_x,0,forWard_z);
 			transform.forward=forWard;
 			if(isMoving)
@@ -369,7 +370,7 @@ public class enemyAI : MonoBehaviour {
 			}
 			else animation.Stop();
 			// Position is snapped to the host value, which corrects drift from local movement.
-			transform.position=new Vector3(float.Parse(parts[2]),float.Parse(parts[3]),float.Parse(parts[4]));
+			transform.position=new Vector3(float.Parse(parts[2], CultureInfo.InvariantCulture),float.Parse(parts[3], CultureInfo.InvariantCulture),float.Parse(parts[4], CultureInfo.InvariantCulture));
 		}
 		
 		

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -95,7 +96,7 @@ public class enemyBorn : MonoBehaviour {
 		{
 			// The message is comma-separated: type, spawn-point number, x, y, z, id. netBorn
 			// expects exactly these six fields in this order.
-			string datatemp = tankType + "," + rote + "," + bornPt.x + "," + bornPt.y + "," + bornPt.z + "," + tankIndex;
+			string datatemp = tankType + "," + rote + "," + bornPt.x.ToString(CultureInfo.InvariantCulture) + "," + bornPt.y.ToString(CultureInfo.InvariantCulture) + "," + bornPt.z.ToString(CultureInfo.InvariantCulture) + "," + tankIndex;
 			
 			GG.GK.sendData("eb02", "netBorn", datatemp, true);
 		}
@@ -121,9 +122,9 @@ public class enemyBorn : MonoBehaviour {
 		
 		byte tankType = byte.Parse(datatemp[0]);
 		byte bornRote = byte.Parse(datatemp[1]);
-		float xPos = float.Parse(datatemp[2]);
-		float yPos = float.Parse(datatemp[3]);
-		float zPos = float.Parse(datatemp[4]);
+		float xPos = float.Parse(datatemp[2], CultureInfo.InvariantCulture);
+		float yPos = float.Parse(datatemp[3], CultureInfo.InvariantCulture);
+		float zPos = float.Parse(datatemp[4], CultureInfo.InvariantCulture);
 		int tankid = int.Parse(datatemp[5]);
 		
 		// Spawn-point numbers outside 1..5, or tank types outside 1..5, create nothing.

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Globalization;
 
 
 	public class stickControl : MonoBehaviour 
@@ -250,7 +251,7 @@ isDead = false;
 			
 			if(GG.GK.isConnected())
 			{
-				string nm = transform.forward.x+","+transform.forward.z+","+transform.position.x+","+transform.position.y+","+transform.position.z;
+				string nm = transform.forward.x.ToString(CultureInfo.InvariantCulture)+","+transform.forward.z.ToString(CultureInfo.InvariantCulture)+","+transform.position.x.ToString(CultureInfo.InvariantCulture)+","+transform.position.y.ToString(CultureInfo.InvariantCulture)+","+transform.position.z.ToString(CultureInfo.InvariantCulture);
 				GG.GK.sendData(gameObject.name,"netMove",nm,false);
 				fireC ++;
 				
@@ -261,7 +262,7 @@ isDead = false;
 		animation.Stop();
 				if(GG.GK.isConnected())
 				{
-					string nm = transform.forward.x+","+transform.forward.z+","+transform.position.x+","+transform.position.y+","+transform.position.z;
+					string nm = transform.forward.x.ToString(CultureInfo.InvariantCulture)+","+transform.forward.z.ToString(CultureInfo.InvariantCulture)+","+transform.position.x.ToString(CultureInfo.InvariantCulture)+","+transform.position.y.ToString(CultureInfo.InvariantCulture)+","+transform.position.z.ToString(CultureInfo.InvariantCulture);
 					GG.GK.sendData(gameObject.name,"netStop",nm,false);
 					
 				}
@@ -282,7 +283,7 @@ isDead = false;
 				
 				if(GG.GK.isConnected())
 				{
-					string st = tankPipe.transform.forward.x+","+tankPipe.transform.forward.z;
+					string st = tankPipe.transform.forward.x.ToString(CultureInfo.InvariantCulture)+","+tankPipe.transform.forward.z.ToString(CultureInfo.InvariantCulture);
 					GG.GK.sendData(gameObject.name,"netRote",st,false);
 					
 				}
@@ -373,13 +374,13 @@ isDead = false;
 		if(DD.Length == 5)
 		{
 			
-		float x = float.Parse(DD[0]);
-		float z =float.Parse(DD[1]);
+		float x = float.Parse(DD[0], CultureInfo.InvariantCulture);
+		float z =float.Parse(DD[1], CultureInfo.InvariantCulture);
 		Vector3 v = new Vector3(x,0,z);
 		
 		transform.forward = v;
 		animation.Play("Move");  
-		transform.position = new Vector3(float.Parse(DD[2]),float.Parse(DD[3]),float.Parse(DD[4]));
+		transform.position = new Vector3(float.Parse(DD[2], CultureInfo.InvariantCulture),float.Parse(DD[3], CultureInfo.InvariantCulture),float.Parse(DD[4], CultureInfo.InvariantCulture));
 		
 		float movespeed = MoveSpeed();
 		// After snapping to the sent position, the tank moves one frame ahead at its own speed.
@@ -398,8 +399,8 @@ isDead = false;
 		string[] DD = param.Split(',');
 		if(DD.Length == 2)
 		{
-	float x = float.Parse(DD[0]);
-		float z =float.Parse(DD[1]);
+	float x = float.Parse(DD[0], CultureInfo.InvariantCulture);
+		float z =float.Parse(DD[1], CultureInfo.InvariantCulture);
 		Vector3 v = new Vector3(x,0,z);
 			
 			tankPipe.transform.forward = v;
@@ -430,11 +431,11 @@ isDead = false;
 		string[] DD = param.Split(',');
 		if(DD.Length == 5)
 		{
-	float x = float.Parse(DD[0]);
-		float z =float.Parse(DD[1]);
+	float x = float.Parse(DD[0], CultureInfo.InvariantCulture);
+		float z =float.Parse(DD[1], CultureInfo.InvariantCulture);
 		Vector3 v = new Vector3(x,0,z);
 		transform.forward = v;
-		transform.position = new Vector3(float.Parse(DD[2]),float.Parse(DD[3]),float.Parse(DD[4]));
+		transform.position = new Vector3(float.Parse(DD[2], CultureInfo.InvariantCulture),float.Parse(DD[3], CultureInfo.InvariantCulture),float.Parse(DD[4], CultureInfo.InvariantCulture));
 		recive ++;
 		}
 		else

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -124,6 +125,8 @@ public class LinkTests
 		int port = FreePort();
 		Environment.SetEnvironmentVariable("BLUETOOTH_PORT", port.ToString());
 		Game.Start();
+		// A device whose numbers are written with a decimal comma.
+		CultureInfo.CurrentCulture = new CultureInfo("de-DE");
 		GG.isPAY = true;
 		Game.Click("S01_B02");
 		Game.Click("BT_OpenBT", 0.2f);
@@ -159,8 +162,14 @@ public class LinkTests
 		{
 			Step();
 		}
-		Assert.NotNull(peer.Find("tank0@netMove@"));
+		Assert.Equal(6, peer.Find("tank0@netMove@").Split('@')[2].Split(',').Length);
 		Assert.Equal(6, peer.Find("eb02@netBorn@").Split('@')[2].Split(',').Length);
+		for (int i = 0; i < 400 && peer.Find("Drop@netDrop@") == null; i++)
+		{
+			Game.Get<dropManager>("Drop").DropItme(new Vector3(1.5f, 0, 2));
+			Step();
+		}
+		Assert.Equal("1.5", peer.Find("Drop@netDrop@").Split('@')[2].Split(',')[1]);
 		peer.Send("#tankOther@netMove@1,0,20,0.1,20");
 		Transform other = GameObject.Find("tankOther").transform;
 		for (int i = 0; i < 400 && Vector3.Distance(other.position, new Vector3(20, 0.1f, 20)) >= 0.2f; i++)
@@ -193,6 +202,7 @@ public class LinkTests
 		Assert.False(GG.GK.isConnected());
 		Assert.Equal("menuCreate", Application.loadedLevelName);
 		peer.Close();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 	}
 
 	[Fact]
