@@ -6,6 +6,7 @@ public class BattleValue : MonoBehaviour
 	private int mMaxHP;	
 	private int mAttect;//傷害	
 	private int mHP;
+	private bool mDead;
 	private sound SoundPlayer;
 	private dropManager mEnemyAI;
 	
@@ -60,6 +61,9 @@ public class BattleValue : MonoBehaviour
 	
 	public void  BeDamage(GameObject HitObj)
 	{
+		// A second hit in the frame of the death, before Destroy takes effect, changes nothing.
+		if(mDead)
+			return;
 		GameObject OwnerObj;
 		if(HitObj.tag=="Bomb")
 		{
@@ -85,6 +89,7 @@ public class BattleValue : MonoBehaviour
 	}
 	void Die(GameObject Killer)
 	{
+		mDead = true;
 		if(gameObject.tag == "Enemy")
 		{			
 			Destroy(gameObject);

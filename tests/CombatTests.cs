@@ -51,6 +51,21 @@ public class CombatTests
 		Host.Run(2.5f);
 		Assert.Equal(0, Game.Count("Missile(Clone)"));
 
+		// Two shells meeting one enemy in the same frame kill it once.
+		GameObject next = Enemy(new Vector3(30, 0.1f, 21), 5);
+		int left = enemyBorn.enemyNum;
+		for (int i = 0; i < 2; i++)
+		{
+			Rigidbody shell = (Rigidbody)Object.Instantiate(sc.bullet, next.transform.position, Quaternion.identity);
+			shell.GetComponent<MissileAI>().Owner = player;
+			shell.GetComponent<MissileAI>().AttectPower = 5;
+		}
+		Host.Frame();
+		Assert.True(next == null);
+		Assert.Equal(left - 1, enemyBorn.enemyNum);
+		Assert.Equal(40, stickControl.score);
+		Assert.Equal(1, Game.Count("BANG(Clone)"));
+
 		BattleValue hull = player.GetComponent<BattleValue>();
 		hull.HP = 2;
 		for (int i = 0; i < 600 && hull.HP == 2; i++)
