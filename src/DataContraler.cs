@@ -78,6 +78,7 @@ public class DataContraler : MonoBehaviour {
 		else
 		{
 			InitSave();
+			GameLoaded = true;
 			SavePlayer();	
 			Debug.Log("new save created");
 		}			
