@@ -300,6 +300,10 @@ public class BlueToothUnit : MonoBehaviour {
 			methodName = getdata[1];
 			parameter = getdata[2];
 		}		
+		else
+		{
+			return;
+		}
 		GameObject myobj;
 		if(CatchTable.ContainsKey(gameobjectName))
 		{
